@@ -68,6 +68,9 @@ namespace QuickGolf
             {
                 Debug.LogError("InitDataObj is null");
             }
+            levelManager.CoinMin = InitDataObj.levelCoinsMin;
+            levelManager.CoinMax = InitDataObj.levelCoinsMax;
+            ball.CoinsChipIn = InitDataObj.coinsChipIn;
             if(InitDataObj.Ads.isAdmobEnabled)
             {
                 AdsCtrl.GetInstance().InitAdmob(InitDataObj);

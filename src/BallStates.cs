@@ -1,0 +1,4 @@
+namespace QuickGolf
+{
+    public enum BallStates { Start, Punched, Dead, None }
+}

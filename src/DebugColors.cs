@@ -1,0 +1,4 @@
+namespace QuickGolf
+{
+    public enum DebugColors { blue, green, lime, red }
+}

@@ -1,0 +1,4 @@
+namespace QuickGolf
+{
+    public enum PunchStates { NotShown, Rotate, Power }
+}

@@ -1,0 +1,4 @@
+namespace QuickGolf
+{
+    public enum Sides { LeftTop, RightTop }
+}
