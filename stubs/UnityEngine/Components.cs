@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public bool orthographic = true;
         public float aspect => (float)Screen.width / Screen.height;
 
         // The first enabled Camera on an active object.
@@ -50,7 +49,7 @@ namespace UnityEngine
     }
 
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class CircleCollider2D : Collider2D { }
 
     public class Collision2D
     {
@@ -73,7 +72,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }
 
     public class Sprite : Object { }

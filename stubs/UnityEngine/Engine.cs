@@ -44,7 +44,6 @@ namespace UnityEngine
             objects.Clear();
             coroutines.Clear();
             Input.EndFrame();
-            Input.held.Clear();
             PlayerPrefs.DeleteAll();
             Resources.assets.Clear();
             Screen.SetResolution(960, 640, false);
@@ -143,16 +142,14 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<int> down = new HashSet<int>(), up = new HashSet<int>();
-        internal static readonly HashSet<int> held = new HashSet<int>();
 
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetMouseButtonDown(int button) => down.Contains(button);
         public static bool GetMouseButtonUp(int button) => up.Contains(button);
-        public static bool GetMouseButton(int button) => held.Contains(button);
 
         public static void PressKey(KeyCode key) => keysDown.Add(key);
-        public static void PressMouse(int button) { down.Add(button); held.Add(button); }
-        public static void ReleaseMouse(int button) { up.Add(button); held.Remove(button); }
+        public static void PressMouse(int button) => down.Add(button);
+        public static void ReleaseMouse(int button) => up.Add(button);
 
         internal static void EndFrame() { keysDown.Clear(); down.Clear(); up.Clear(); }
     }
