@@ -1,4 +1,4 @@
-// One short test a job of the game as host/ starts it (issue 8).
+// One short test a job of the game as host/ starts it.
 using System.Linq;
 using QuickGolf;
 using UnityEngine;
