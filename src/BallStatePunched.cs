@@ -88,6 +88,7 @@ namespace QuickGolf
                 GameEvent.OnLevelComplete(isGroundTouch);
                 ball.Trails.emit = false;
                 ball.Trails.transform.parent = null;
+                ball.ColliderBall.sharedMaterial = settings.BallMatInHole;
             }
             else if (other.name == settings.NameBoundLeft || other.name == settings.NameBoundRight) {
                 // Physics is turned off so the ball stops at the bound before OnOutOfBounds runs.
@@ -114,8 +115,6 @@ namespace QuickGolf
                     Debug.LogError("Don't find a coin");
                 }
             }
-            // This runs after every trigger, coins and bounds included, not only the hole.
-            ball.ColliderBall.sharedMaterial = settings.BallMatInHole;
         }
 
         public override void OnCollisionEnter2D(Collision2D other)

@@ -25,12 +25,12 @@ namespace QuickGolf
 
             FieldL = Tools.FindEdgeMeshs(meshF, Sides.LeftTop);
             Mesh meshL = FieldL.GetComponent<MeshFilter>().sharedMesh;
-            if (meshL == null) { Debug.LogError("meshL error: " + Name); }
+            if (meshL == null) { Debug.LogError("meshL error: " + level.name); }
             MeshLVertices = meshL.vertices as Vector3[];
 
             FieldR = Tools.FindEdgeMeshs(meshF, Sides.RightTop);
             Mesh meshR = FieldR.GetComponent<MeshFilter>().sharedMesh;
-            if (meshR == null) { Debug.LogError("meshR error: " + Name); }
+            if (meshR == null) { Debug.LogError("meshR error: " + level.name); }
             MeshRVertices = meshR.vertices as Vector3[];
 
             LevelTrans = level;

@@ -63,12 +63,23 @@ namespace QuickGolf
 		}
         public void Tick()
 		{
-			state.Update();
+			if (state != null)
+				state.Update();
 		}
 		public void Dispose()
 		{
 			if (state != null)
 				state.Dispose();
+			MenuTestEvent.InGameStart -= InGameStart;
+			MenuTestEvent.InGameTimer -= InGameTimer;
+			MenuTestEvent.GameOver -= GameOver;
+			MenuTestEvent.ShowText -= ShowText;
+			MenuTestEvent.RateUs -= RateUs;
+			MenuTestEvent.Gift -= Gift;
+			MenuTestEvent.EarnCoins -= EarnCoins;
+			MenuTestEvent.ThemeShow -= ThemeShow;
+			MenuTestEvent.RewardedVideo -= RewardedVideo;
+			MenuTestEvent.Tutorial -= Tutorial;
 		}
         #endregion
 

@@ -26,6 +26,10 @@ namespace QuickGolf.Tests
             Assert.StartsWith("Rotate", cursor);
             Run("wait 0.5");
             Assert.NotEqual(cursor, Val("cursor"));
+            // the scene's end disposes the menu, which lets go of the static menu events
+            Object.Destroy(GameObject.Find("SceneContext"));
+            MenuTestEvent.GameOver();
+            Assert.Equal(MenuStates.Tutorial, Get<MenuHandler>().State);
         }
 
         [Fact]
@@ -53,6 +57,10 @@ namespace QuickGolf.Tests
             Assert.Equal("" + coin.Value, Val("coins"));
             Assert.False(coin.CoinTrans.gameObject.activeSelf);
             Assert.Equal(1, Count(Ball.AuSource, "Coin"));
+            // only the hole gives the ball its in-hole material
+            Assert.Null(Ball.ColliderBall.sharedMaterial);
+            Run("hit LevelCompleteCollider");
+            Assert.Equal("BallInHole", Ball.ColliderBall.sharedMaterial.name);
         }
 
         [Fact]
