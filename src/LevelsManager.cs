@@ -362,12 +362,14 @@ namespace QuickGolf
             int i = 0;
             bool isFits = false;
             Level lvl = null;
+            Level lvlInactive = null;
             while (!isFits)
             {
                 lvl = lvlList[Tools.RandomInt(0, lvlList.Count)];
 
                 if (!lvl.IsActive)
                 {
+                    lvlInactive = lvl;
                     lvl.LevelTrans.SetPosX(lvlBfr.GetPos.x + 15);
                     Match(lvlBfr, lvl);
 
@@ -419,6 +421,7 @@ namespace QuickGolf
                 if (i > 60)
                 {
                     Debug.LogError("Recycle more than 60 times in FindRightLvl: " + lvlBfr.Name);
+                    lvl = lvlInactive ?? lvl;
                     break;
                 }
             }
