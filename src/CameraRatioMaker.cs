@@ -19,7 +19,7 @@ namespace QuickGolf
         public void Initialize()
         {
             float targetRatio = settings.TargetHeight / settings.TargetWidth;
-            float currRatio = (float)Screen.height / (float)Screen.width;
+            float currRatio = (float)Screen.height / Screen.width;
 
             if(currRatio != targetRatio)
             {

@@ -257,7 +257,7 @@ namespace QuickGolf
 				InterstitialAdShow();
 			}
 
-			menuHandler.ChangeState(MenuStates.GameOver, settings.IsBonusesInMenuGameover ? true : false);
+			menuHandler.ChangeState(MenuStates.GameOver, settings.IsBonusesInMenuGameover);
 		}
 		private void OutOfBounds()
 		{

@@ -26,15 +26,15 @@ namespace QuickGolf
             FieldL = Tools.FindEdgeMeshs(meshF, Sides.LeftTop);
             Mesh meshL = FieldL.GetComponent<MeshFilter>().sharedMesh;
             if (meshL == null) { Debug.LogError("meshL error: " + level.name); }
-            MeshLVertices = meshL.vertices as Vector3[];
+            MeshLVertices = meshL.vertices;
 
             FieldR = Tools.FindEdgeMeshs(meshF, Sides.RightTop);
             Mesh meshR = FieldR.GetComponent<MeshFilter>().sharedMesh;
             if (meshR == null) { Debug.LogError("meshR error: " + level.name); }
-            MeshRVertices = meshR.vertices as Vector3[];
+            MeshRVertices = meshR.vertices;
 
             LevelTrans = level;
-            IsLevelUp = FieldR.position.y > FieldL.position.y ? true : false;
+            IsLevelUp = FieldR.position.y > FieldL.position.y;
 
             Transform[] objects = level.GetComponentsInChildren<Transform>();
             for (int i = 0; i < objects.Length; i++)

@@ -303,7 +303,7 @@ namespace QuickGolf
 
         private void Match(Level lvlStatic, Level lvldAdj)
         {
-            bool doAdjIsRight = lvlStatic.GetPos.x < lvldAdj.GetPos.x ? true : false;
+            bool doAdjIsRight = lvlStatic.GetPos.x < lvldAdj.GetPos.x;
 
             int iStatic = 0;
             int iAdj = 0;

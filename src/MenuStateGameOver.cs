@@ -169,7 +169,7 @@ namespace QuickGolf
         {
             if(this.scSettings.BtnResetAchievs != null && Application.platform == RuntimePlatform.IPhonePlayer && settings.UseBtnResetAchiev)
             {
-                this.scSettings.BtnResetAchievs.SetActive(Debug.isDebugBuild ? true : false);
+                this.scSettings.BtnResetAchievs.SetActive(Debug.isDebugBuild);
             }
 
             this.initBtnGiftScale = scSettings.BtnGift.localScale;
