@@ -301,9 +301,9 @@ namespace QuickGolf
             return lvlsNew;
         }
 
-        private void Match(Level lvlStatic, Level lvldAdj)
+        private void Match(Level lvlStatic, Level lvlAdj)
         {
-            bool doAdjIsRight = lvlStatic.GetPos.x < lvldAdj.GetPos.x;
+            bool doAdjIsRight = lvlStatic.GetPos.x < lvlAdj.GetPos.x;
 
             int iStatic = 0;
             int iAdj = 0;
@@ -320,8 +320,8 @@ namespace QuickGolf
                 iAdj = 1;
                 trStaticSide = lvlStatic.FieldR;
                 verticesSide = lvlStatic.MeshRVertices;
-                trAdjSide = lvldAdj.FieldL;
-                verticesAdj = lvldAdj.MeshLVertices;
+                trAdjSide = lvlAdj.FieldL;
+                verticesAdj = lvlAdj.MeshLVertices;
             }
             else
             {
@@ -329,14 +329,14 @@ namespace QuickGolf
                 iAdj = 0;
                 trStaticSide = lvlStatic.FieldL;
                 verticesSide = lvlStatic.MeshLVertices;
-                trAdjSide = lvldAdj.FieldR;
-                verticesAdj = lvldAdj.MeshRVertices;
+                trAdjSide = lvlAdj.FieldR;
+                verticesAdj = lvlAdj.MeshRVertices;
             }
 
             Vector3 pos1 = trStaticSide.TransformPoint(verticesSide[iStatic]);
-            Vector3 pos2 = lvldAdj.GetPos - trAdjSide.TransformPoint(verticesAdj[iAdj]);
+            Vector3 pos2 = lvlAdj.GetPos - trAdjSide.TransformPoint(verticesAdj[iAdj]);
 
-            lvldAdj.SetPos3D(pos1 + pos2);
+            lvlAdj.SetPos3D(pos1 + pos2);
         }
 
         private void CheckLevelActual(Level lvl)

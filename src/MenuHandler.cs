@@ -10,7 +10,7 @@ namespace QuickGolf
 	{
 		private MenuState state;
 		[Inject] private GameController gameCtrl;
-		[Inject] private ThemesController themCtrl;
+		[Inject] private ThemesController themesCtrl;
 		private readonly MenuStateFactory stateFactory;
 		private readonly MenuSettings settings;
 		private readonly SceneObjSettings sceneSettings;
