@@ -44,7 +44,7 @@ namespace QuickGolf.Host
                     float seconds;
                     if (arg == null || !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
                         break;
-                    for (int i = Math.Max(1, (int)Math.Round(seconds * 60)); i > 0; i--)
+                    for (int i = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i > 0; i--)
                         Engine.Step(FrameTime);
                     return;
                 case "press":
